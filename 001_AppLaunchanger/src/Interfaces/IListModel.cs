@@ -4,11 +4,13 @@ using System.Windows.Media.Imaging;
 namespace AppLaunchanger.Interfaces
 {
     // インターフェース
+    /// <summary>
+    /// Bindable state of one list item. BorderEditable, IsNormalMode and VisibilityEditMode carry
+    /// the display mode.
+    /// Per-tile display state; the view models forward their properties to these members.
+    /// </summary>
     public interface IListModel
     {
-        /// <summary>
-        /// Per-tile display state; the view models forward their properties to these members.
-        /// </summary>
         int BorderEditable { get; set; }
         bool IsNormalMode { get; set; }
         string SubKeyName { get; set; }

@@ -16,6 +16,7 @@ namespace AppLaunchanger.Services
         /// The trailing backslash lets callers append a subkey name directly, for example KeyCustom
         /// + "0003".
         /// </summary>
+        internal static string KeyBase = "SOFTWARE\\SE_Platform\\AppLaunChanger\\";
         internal static string KeyCustom = "SOFTWARE\\SE_Platform\\AppLaunChanger\\custom\\";
         internal static string KeyDefault = "SOFTWARE\\SE_Platform\\AppLaunChanger\\default\\";
 
