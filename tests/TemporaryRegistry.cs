@@ -22,7 +22,8 @@ namespace Tests
         {
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
             {
-                baseKey.DeleteSubKeyTree(AppLaunchanger.Services.Registry.KeyBase, false);
+                baseKey.DeleteSubKeyTree(AppLaunchanger.Services.Registry.KeyCustom, false);
+                baseKey.DeleteSubKeyTree(AppLaunchanger.Services.Registry.KeyDefault, false);
             }
         }
 
