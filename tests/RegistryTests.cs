@@ -18,9 +18,7 @@ namespace Tests
         {
             string viewer = Path.Combine("Tools", "Viewer.exe");
             string notes = Path.Combine("Other", "Notes.exe");
-            TemporaryRegistry.Write(Registry.KeyDefault + "0000", "Name", "Picture Viewer");
-            TemporaryRegistry.Write(Registry.KeyDefault + "0000", "Image", "Viewer.png");
-            TemporaryRegistry.Write(Registry.KeyDefault + "0000", "Path", viewer);
+            WriteEntry(Registry.KeyDefault + "0000", "Picture Viewer", "Viewer.png", viewer);
 
             Registry.SetApplication("0001", viewer);
             Assert.Equal("Picture Viewer", Registry.GetApplicationName("0001"));
@@ -32,7 +30,6 @@ namespace Tests
             Assert.Null(TemporaryRegistry.Read(Registry.KeyCustom + "0001", "Image"));
             Assert.Equal(notes, Registry.GetApplicationPath("0001"));
         }
-    
 
         [Fact]
         public void DeleteSubKeyRemovesTheEntryWithAllItsValues()
