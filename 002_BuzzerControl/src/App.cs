@@ -31,6 +31,13 @@ public partial class App : Application
             // two.
             psi.Arguments = $" {left} {top}";
 
+            // The single-instance mutex is released first, or the new process would find it still
+            // owned and shut itself down.
+            var app = (App)Application.Current;
+            app.mutex.ReleaseMutex();
+            app.mutex.Close();
+            app.mutex = null;
+
             Process.Start(psi);
 
             // The new process is started before this one shuts down.
@@ -49,7 +56,7 @@ public partial class App : Application
         ExitEventArgs e)
     {
         // Mutex is null in an instance that lost the single-instance check, because it never owned
-        // the mutex.
+        // the mutex, and in one that released it to restart.
         if (mutex != null)
         {
             mutex.ReleaseMutex();

@@ -38,10 +38,17 @@ namespace AppLaunchanger.Services
                 if (prevPrc.Id != presentPrc.Id)
                 {
                     // Is "MainModule.FileName" same?
-                    if (string.Compare(prevPrc.MainModule.FileName,
-                        presentPrc.MainModule.FileName, true, System.Globalization.CultureInfo.CurrentCulture) == 0)
+                    try
                     {
-                        return prevPrc;
+                        if (string.Compare(prevPrc.MainModule.FileName,
+                            presentPrc.MainModule.FileName, true, System.Globalization.CultureInfo.CurrentCulture) == 0)
+                        {
+                            return prevPrc;
+                        }
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                        // Another user's or an elevated process can't be read; it is skipped.
                     }
                 }
             }

@@ -145,7 +145,7 @@ namespace AppLaunchanger.Services
             try
             {
                 // Confirm file existence.
-                if (!System.IO.File.Exists(applicationPath))
+                if (!System.IO.File.Exists(System.Environment.ExpandEnvironmentVariables(applicationPath)))
                 {
                     MessageBox.Show(string.Format(System.Globalization.CultureInfo.CurrentCulture,
                         Properties.Resources.ErrorNotFound, applicationPath), "Error",
@@ -224,22 +224,31 @@ namespace AppLaunchanger.Services
         {
             BitmapSource result = null;
             string imagePath = Registry.GetApplicationImage(subKeyName);
+            // Environment variables in the stored path are expanded, as RunApplication does.
+            applicationPath = Environment.ExpandEnvironmentVariables(applicationPath);
 
             // Confirm file existence.
             if (File.Exists(imagePath))
             {
                 // Create image form png file in custom image file.
-                result = new PngBitmapDecoder(new System.IO.FileStream(imagePath,
-                    FileMode.Open, FileAccess.Read, FileShare.Read),
-                    BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default).Frames[0];
+                // OnLoad reads the whole image at once, so the file is closed and not left locked.
+                using (var stream = new System.IO.FileStream(imagePath,
+                    FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    result = new PngBitmapDecoder(stream,
+                        BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad).Frames[0];
+                }
             }
             else if (File.Exists(applicationPath))
             {
-                // Create applicaion icon.
-                result = Imaging.CreateBitmapSourceFromHIcon(
-                    System.Drawing.Icon.ExtractAssociatedIcon(applicationPath).Handle,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                // Create applicaion icon. The bitmap is a copy, so the icon handle is released.
+                using (var icon = System.Drawing.Icon.ExtractAssociatedIcon(applicationPath))
+                {
+                    result = Imaging.CreateBitmapSourceFromHIcon(
+                        icon.Handle,
+                        Int32Rect.Empty,
+                        BitmapSizeOptions.FromEmptyOptions());
+                }
             }
 
             return result;

@@ -238,7 +238,9 @@ namespace AppLaunchanger.Services
             if (subKey != null)
             {
                 subKeyNames = subKey.GetSubKeyNames();
+                subKey.Close();
             }
+            baseKey.Close();
             return subKeyNames;
         }
         /// <summary>
