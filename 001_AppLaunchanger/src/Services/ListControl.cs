@@ -144,8 +144,12 @@ namespace AppLaunchanger.Services
         {
             try
             {
+                // Environment variables such as %ProgramFiles% in the stored path are expanded
+                // before the existence check and the launch.
+                string expandedPath = System.Environment.ExpandEnvironmentVariables(applicationPath);
+
                 // Confirm file existence.
-                if (!System.IO.File.Exists(System.Environment.ExpandEnvironmentVariables(applicationPath)))
+                if (!System.IO.File.Exists(expandedPath))
                 {
                     MessageBox.Show(string.Format(System.Globalization.CultureInfo.CurrentCulture,
                         Properties.Resources.ErrorNotFound, applicationPath), "Error",
@@ -157,9 +161,7 @@ namespace AppLaunchanger.Services
                 // Launch.
                 using (Process process = new Process())
                 {
-                    // Environment variables such as %ProgramFiles% in the stored path are expanded
-                    // before launch.
-                    process.StartInfo.FileName = System.Environment.ExpandEnvironmentVariables(applicationPath);
+                    process.StartInfo.FileName = expandedPath;
                     // Disposing the Process object only releases the handle; the started program
                     // keeps running.
                     process.Start();
