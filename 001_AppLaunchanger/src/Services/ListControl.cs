@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Diagnostics;
-using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Collections.Generic;
 using System.Windows.Interop;
 
 using AppLaunchanger.Models;

@@ -1,11 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using AppLaunchanger.Models;
-using AppLaunchanger.Interfaces;
-using AppLaunchanger.ViewModels;
-
-
 namespace AppLaunchanger.Services
 {
     internal class NativeMethods

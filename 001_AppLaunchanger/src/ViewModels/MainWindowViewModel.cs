@@ -4,11 +4,9 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 
-using AppLaunchanger.Commands;
 using AppLaunchanger.Services;
 using AppLaunchanger.Properties;
 using AppLaunchanger.Interfaces;
-using AppLaunchanger.ViewModels;
 
 namespace AppLaunchanger.ViewModels
 {

@@ -1,6 +1,5 @@
 namespace BuzzerControl.ViewModels;
 
-using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
