@@ -255,12 +255,12 @@ namespace AppLaunchanger.Services
         }
 
         // Make internal image from regurce file.
-        private static BitmapImage MakeBitmapImage(string arg)
+        private static BitmapImage MakeBitmapImage(string resourcePath)
         {
             var bitmapImage = new BitmapImage();
             bitmapImage.BeginInit();
             // The relative path resolves against the application's packaged resources.
-            bitmapImage.UriSource = new Uri(arg, UriKind.RelativeOrAbsolute);
+            bitmapImage.UriSource = new Uri(resourcePath, UriKind.RelativeOrAbsolute);
             bitmapImage.EndInit();
 
             return bitmapImage;

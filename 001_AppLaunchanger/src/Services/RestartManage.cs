@@ -22,30 +22,30 @@ namespace AppLaunchanger.Services
         {
             string executable = Assembly.GetExecutingAssembly().Location;
             // Edit mode adds -uwfcheck, -runas and -edit, and normal mode omits them.
-            string argPath = $"-uwfcheck -runas -path \"{executable}\" -edit -multirun";
+            string arguments = $"-uwfcheck -runas -path \"{executable}\" -edit -multirun";
 
-            PerformRestart(argPath);
+            PerformRestart(arguments);
         }
         public static void RunAsNormalMode()
         {
             string executable = Assembly.GetExecutingAssembly().Location;
-            string argPath = $"-path \"{executable}\" -multirun";
+            string arguments = $"-path \"{executable}\" -multirun";
 
-            PerformRestart(argPath);
+            PerformRestart(arguments);
         }
 
         /// <summary>
         /// Blocks until the helper exits. This instance shuts down only when the helper returns 0.
         /// An exception or a nonzero code leaves it running.
         /// </summary>
-        private static void PerformRestart(string argPath)
+        private static void PerformRestart(string arguments)
         {
                 try
                 {
                     using (Process process = new Process())
                     {
                         process.StartInfo.FileName = "C:\\Program Files\\Zallanex Electric\\Utilities\\RunProcess\\RunProcess.exe";
-                        process.StartInfo.Arguments = argPath;
+                        process.StartInfo.Arguments = arguments;
 
                         process.Start();
                         process.WaitForExit();
